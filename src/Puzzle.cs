@@ -880,13 +880,13 @@ namespace Sudoku
                 cell.getTextBox().Focus();
                 cell.getTextBox().Invalidate();
             }
-            else if (e.KeyValue >= (int)Keys.D0 && e.KeyValue < (int)Keys.D9 + 1)
+            else if ((int)e.KeyCode >= (int)Keys.D0 && (int)e.KeyCode < (int)Keys.D9 + 1)
             {
                 if (!txtActive.ReadOnly)
                 {
                     if (e.Shift)
                     {
-                        int val = e.KeyValue - 48;
+                        int val = (int)e.KeyCode - 48;
                         if (val > 0 && val <= Puzzle.GridSize)
                         {
                             string itemx = val.ToString(); // we only need it's ascii value
@@ -904,7 +904,7 @@ namespace Sudoku
                     else
                     {
                         // get last value to determine if we need it in the tens column
-                        int theOneBefore = e.KeyValue - 48;
+                        int theOneBefore = (int)e.KeyCode - 48;
                         if (theOneBefore <= Puzzle.GridSize)
                         {
                             int lastValue = 0;
