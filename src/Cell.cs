@@ -89,7 +89,7 @@ namespace Sudoku
                     miniGridCell(i).Value == v)
                     return false;
             }
-            _value = v;
+            Value = v;
             return true;
         }
         public void determinePossibleValues(bool reset)
