@@ -1,3 +1,4 @@
+using System.Drawing;
 using System.Windows.Forms;
 using Xunit;
 
@@ -107,6 +108,29 @@ namespace Sudoku.Tests
             press(free, Keys.Back | Keys.Shift);
             Assert.Equal("4", box.Alt);
             Assert.Equal("", free.Widget);
+        }
+
+        static int[] bottomHalf(SudokuText box)
+        {
+            Bitmap shot = new Bitmap(box.Width, box.Height);
+            box.DrawToBitmap(shot, new Rectangle(0, 0, box.Width, box.Height));
+            int[] pixels = new int[box.Width * (box.Height / 2)];
+            for (int y = 0; y < box.Height / 2; ++y)
+                for (int x = 0; x < box.Width; ++x)
+                    pixels[y * box.Width + x] = shot.GetPixel(x, box.Height - 1 - y).ToArgb();
+            return pixels;
+        }
+
+        [Fact]
+        public void TheNinthPencilMarkIsDrawnInTheMiddleAndNotOnTheBottomLine()
+        {
+            new SudokuGUI();
+            Cell free = Board.cells(false)[0];
+            for (Keys digit = Keys.D1; digit <= Keys.D8; ++digit)
+                press(free, digit | Keys.Shift);
+            int[] eight = bottomHalf(free.getTextBox());
+            press(free, Keys.D9 | Keys.Shift);
+            Assert.Equal(eight, bottomHalf(free.getTextBox()));
         }
 
         [Fact]

@@ -129,7 +129,7 @@ namespace Sudoku
 					
 					TextY = this.Height - AltFont.GetHeight();
 					TextX = 1;
-					int len = _altText.Length-4;
+					int len = Math.Min(_altText.Length-4, 4);
 					s = _altText.Substring(4,len);
 					pe.Graphics.DrawString(s, AltFont, Brushes.Black, TextX, TextY);
 				}
