@@ -886,34 +886,34 @@ namespace Sudoku
                 {
                     if (e.Shift)
                     {
-                        int val = (int)e.KeyCode - 48;
+                        int val = (int)e.KeyCode - (int)Keys.D0;
                         if (val > 0 && val <= Puzzle.GridSize)
                         {
-                            string itemx = val.ToString(); // we only need it's ascii value
-                            int index = txtActive.Alt.IndexOf(itemx);
+                            string mark = val.ToString(); // we only need it's ascii value
+                            int index = txtActive.Alt.IndexOf(mark);
                             if (index >= 0)
                             {
                                 txtActive.Alt = txtActive.Alt.Remove(index, 1);
                             }
                             else
                             {
-                                txtActive.Alt += itemx;
+                                txtActive.Alt += mark;
                             }
                         }
                     }
                     else
                     {
                         // get last value to determine if we need it in the tens column
-                        int theOneBefore = (int)e.KeyCode - 48;
-                        if (theOneBefore <= Puzzle.GridSize)
+                        int digit = (int)e.KeyCode - (int)Keys.D0;
+                        if (digit <= Puzzle.GridSize)
                         {
                             int lastValue = 0;
                             if (cell.Widget.Length > 0)
                                 lastValue = Convert.ToInt32(cell.Widget);
-                            if (lastValue * 10 + theOneBefore > Puzzle.GridSize)
-                                txtActive.Text = theOneBefore.ToString();
+                            if (lastValue * 10 + digit > Puzzle.GridSize)
+                                txtActive.Text = digit.ToString();
                             else
-                                txtActive.Text += theOneBefore.ToString();
+                                txtActive.Text += digit.ToString();
                             if (txtActive.Text.Equals("0"))
                                 txtActive.Text = "";
                         }
