@@ -607,7 +607,7 @@ namespace Sudoku
         private Cell FindRandomCellWithFewestPossibleValues()
         {
             Cell cellFound = null;
-            int most = GridSize;
+            int fewest = GridSize;
             // find all cells with the least possible value count
             for (int r = 0; r < GridSize; ++r)
                 for (int c = 0; c < GridSize; ++c)
@@ -616,16 +616,16 @@ namespace Sudoku
                     {
                         cellFound = get(c, r);
                         if (cellFound.Value == 0)
-                            most = cellFound.numberOfPossibleValues();
+                            fewest = cellFound.numberOfPossibleValues();
                         else
                             cellFound = null;
                     }
                     else
                     {
                         Cell tryOut = get(c, r);
-                        if (tryOut.Value == 0 && tryOut.numberOfPossibleValues() < most)
+                        if (tryOut.Value == 0 && tryOut.numberOfPossibleValues() < fewest)
                         {
-                            most = tryOut.numberOfPossibleValues();
+                            fewest = tryOut.numberOfPossibleValues();
                             cellFound = tryOut;
                         }
                     }
@@ -635,7 +635,7 @@ namespace Sudoku
                 for (int c = 0; c < GridSize; ++c)
                 {
                     cellFound = get(c, r);
-                    if (cellFound.Value == 0 && cellFound.numberOfPossibleValues() == most)
+                    if (cellFound.Value == 0 && cellFound.numberOfPossibleValues() == fewest)
                     {
                         lotsOfCells.Add(cellFound);
                     }
@@ -659,11 +659,11 @@ namespace Sudoku
                     // fill cell area for minigrid
                     int x = cG * MiniSize;
                     int y = rG * MiniSize;
-                    int sentinel = 0;
+                    int index = 0;
                     for (int r = y; r < (rG + 1) * MiniSize; ++r)
                         for (int c = x; c < (cG + 1) * MiniSize; ++c)
                         {
-                            cells[sentinel++] = get(r, c);
+                            cells[index++] = get(r, c);
                         }
                     // step 1: bring the unique cells to the front
                     bool ch1 = setUniqueValues(cells);
