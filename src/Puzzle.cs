@@ -244,7 +244,7 @@ namespace Sudoku
                 while (cellToExpose != null && cellToExpose.numberOfPossibleValues() > 1);
             }
 
-            int maxExposed = (int)((float)need2Expose / (float)(GridSize * GridSize) * GridSize) + 2;
+            int maxExposed = (int)((float)need2Expose / (GridSize * GridSize) * GridSize) + 2;
             while (exposed < need2Expose / 2)
             {
                 int r = _random.Next(0, halfGridSize);
@@ -808,7 +808,7 @@ namespace Sudoku
         static public void KeyUp(object sender, KeyEventArgs e)
         {
             SudokuText txtActive = (SudokuText)sender;
-            int i = (txtActive.Parent).Controls.IndexOf(txtActive);
+            int i = txtActive.Parent.Controls.IndexOf(txtActive);
 
             if (e.KeyCode == Keys.Up || e.KeyCode == Keys.Left)
             {
@@ -995,7 +995,7 @@ namespace Sudoku
                     Cell cell = get(c, r);
                     if (cell.Fixed)
                     {
-                        cell.Widget = (cell.Value).ToString();
+                        cell.Widget = cell.Value.ToString();
                     }
                     else
                     {
