@@ -124,9 +124,6 @@ namespace Sudoku
 				pe.Graphics.DrawString(s, AltFont, Brushes.Black, TextX, TextY);
 				if (_altText.Length > 4)
 				{
-					float inc = (this.Font.Size/2 + 2) * AltFont.FontFamily.GetCellAscent(AltFont.Style)/AltFont.FontFamily.GetEmHeight(AltFont.Style);
-					TextY = this.Height - inc;
-					
 					TextY = this.Height - AltFont.GetHeight();
 					TextX = 1;
 					int len = Math.Min(_altText.Length-4, 4);
