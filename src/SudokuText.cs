@@ -114,8 +114,7 @@ namespace Sudoku
 				
 				TextY = 0;
 				TextX = 1;
-				string s;
-				s = _altText;
+				string s = _altText;
 				if (_altText.Length > 4)
 				{
 					s = _altText.Substring(0,4);
@@ -145,8 +144,7 @@ namespace Sudoku
 					TextY = inc + 2;
 
 					TextX = this.Width - 1;
-					StringFormat sf;
-					sf = new StringFormat(StringFormatFlags.NoWrap);
+					StringFormat sf = new StringFormat(StringFormatFlags.NoWrap);
 					sf.Alignment = StringAlignment.Far;
 					s = _altText.Substring(9,1);
 					pe.Graphics.DrawString(s, AltFont, Brushes.Black, TextX, TextY, sf);
