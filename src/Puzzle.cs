@@ -521,8 +521,7 @@ namespace Sudoku
         {
             using (StreamReader streamReader = new StreamReader(filename))
             {
-                string line;
-                line = streamReader.ReadLine();
+                string line = streamReader.ReadLine();
                 line = streamReader.ReadLine();
                 line = streamReader.ReadLine();
                 _miniSize = Convert.ToInt32(line);
